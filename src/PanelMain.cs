@@ -16,6 +16,7 @@ namespace drabeZa
         private Text amountTxts;
         private Button m_btnBack;
         private Button dividendsBtn;
+        private Button m_btnSet;
         private Text m_txtLevel;
 
         //检查是否显示提现界面
@@ -43,6 +44,7 @@ namespace drabeZa
 
             m_btnBack= m_myGo.transform.Find("panel/backBtn").GetComponent<Button>();
             dividendsBtn = m_myGo.transform.Find("panel/DividendsBtn").GetComponent<Button>();
+            m_btnSet = m_myGo.transform.Find("panel/setBtn").GetComponent<Button>();
             lvTipTxt = m_myGo.transform.Find("panel/DividendsBtn/tip3/lvCountTxt").GetComponent<Text>();
             amountTxts = m_myGo.transform.Find("panel/DividendsBtn/countTxt").GetComponent<Text>();
             m_txtLevel = m_myGo.transform.Find("panel/TxtLevel").GetComponent<Text>();
@@ -61,6 +63,7 @@ namespace drabeZa
             base._AddEvent();
             dividendsBtn.onClick.AddListener(__OpenPanelDividends);
             m_btnBack.onClick.AddListener(__BackHome);
+            m_btnSet.onClick.AddListener(() => UIManager.Instance.ShowPanel<PanelSetting>(panelLevel.Normal));
         }
 
         private void __RefreshLevel()
@@ -107,7 +110,7 @@ namespace drabeZa
         private void __ShowRedPacket() 
         {
             // No envelope is shown once the total reaches 99.2.
-            if (data.isOpenRedPacket && data.TotleRedMoney < 99.2)
+            if (data.isOpenRedPacket && data.TotleRedMoney < 99.2f)
             {
                 float handle = 0f;
                 UIManager.Instance.ShowPanel<PanelRedEnvelope>(panelLevel.Normal);

@@ -115,7 +115,7 @@ namespace drabeZa {
                 return true;
             }
             DateTime time = DateTime.Now;
-            if (time.Day > data.LastSignDay || time.Month > data.LastSignMonth || data.year > data.LastSignYear)
+            if (time.Day > data.LastSignDay || time.Month > data.LastSignMonth || time.Year > data.LastSignYear)
             {
                 return true;
             }
@@ -145,7 +145,7 @@ namespace drabeZa {
             else
             {
                 line1.value = 1;
-                line2.value = 0.33f * (m_intNeedSign - 1);
+                line2.value = 0.33f * (m_intNeedSign - 5);
             }
         }
         protected override void _RemoveAtAll()
