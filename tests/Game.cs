@@ -26,6 +26,7 @@ namespace drabeZa.Tests
         {
             Folder = folder ?? Directory.CreateTempSubdirectory("drabeZa").FullName;
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
+            // An empty scene, a filled ad, and every Singleton made anew on its first use.
             Engine.Reset();
             welvabex.LyAds.hasAd = true;
             foreach (Type type in typeof(MainMono).Assembly.GetTypes())
