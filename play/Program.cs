@@ -60,18 +60,20 @@ public static class Program
     /// </summary>
     private static void Click(string path)
     {
-        Transform target = GameObject.Find("UIRoot").transform.Find("Tips/" + path) ?? GameObject.Find("UIRoot").transform.Find("Normal/" + path);
+        Transform target = Children(GameObject.Find("UIRoot").transform).Select(layer => layer.Find(path)).FirstOrDefault(t => t != null);
+        Toggle toggle = target?.GetComponent<Toggle>();
+        Button button = target?.GetComponent<Button>();
         if (target == null || !target.gameObject.activeInHierarchy)
         {
             Console.WriteLine("no active " + path);
         }
-        else if (target.GetComponent<Toggle>() != null)
+        else if (toggle != null)
         {
-            target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
+            toggle.isOn = !toggle.isOn;
         }
-        else if (target.GetComponent<Button>() != null && target.GetComponent<Button>().interactable)
+        else if (button != null && button.interactable)
         {
-            target.GetComponent<Button>().onClick.Invoke();
+            button.onClick.Invoke();
         }
     }
 
@@ -105,11 +107,14 @@ public static class Program
         foreach (Transform child in Children(parent).Where(c => c.gameObject.activeSelf))
         {
             string path = prefix + child.name;
+            Text text = child.GetComponent<Text>();
             Button button = child.GetComponent<Button>();
-            string line = child.GetComponent<Text>() != null ? path + " = " + child.GetComponent<Text>().text
+            Toggle toggle = child.GetComponent<Toggle>();
+            Slider slider = child.GetComponent<Slider>();
+            string line = text != null ? path + " = " + text.text
                 : button != null ? path + " [button" + (button.interactable ? "]" : ", not interactable]")
-                : child.GetComponent<Toggle>() != null ? path + " [toggle " + (child.GetComponent<Toggle>().isOn ? "on]" : "off]")
-                : child.GetComponent<Slider>() != null ? path + " [slider " + child.GetComponent<Slider>().value.ToString("0.00") + "]"
+                : toggle != null ? path + " [toggle " + (toggle.isOn ? "on]" : "off]")
+                : slider != null ? path + " [slider " + slider.value.ToString("0.00") + "]"
                 : child.childCount == 0 ? path : null;
             if (line != null)
             {

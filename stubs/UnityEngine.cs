@@ -340,7 +340,7 @@ namespace UnityEngine
         public static bool HasKey(string key) => __Read().ContainsKey(key);
         public static string GetString(string key, string defaultValue = "") => __Read().GetValueOrDefault(key, defaultValue);
         public static void SetString(string key, string value) => __Write(key, value);
-        public static int GetInt(string key, int defaultValue = 0) => HasKey(key) ? int.Parse(GetString(key)) : defaultValue;
+        public static int GetInt(string key, int defaultValue = 0) => int.Parse(GetString(key, defaultValue.ToString()));
         public static void SetInt(string key, int value) => __Write(key, value.ToString());
     }
 
