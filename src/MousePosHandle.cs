@@ -107,8 +107,8 @@ namespace drabeZa
 
         private void __EtnerUICheck()
         {
-            // Reads touch 0, so this assumes a touch is present when the mouse button goes down.
-            int fingerId = Input.GetTouch(0).fingerId;
+            // Touch 0's finger; with no touch (a mouse on desktop or in the editor), -1, the left button.
+            int fingerId = Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1;
             m_isEnterUI = EventSystem.current.IsPointerOverGameObject(fingerId);
         }
 

@@ -299,8 +299,8 @@ namespace drabeZa {
         }
 
         /// <summary>
-        /// The load-complete handler is added on every click but removed only in __CloseWeb.
-        /// Opening the page twice without closing it attaches the handler twice.
+        /// The load-complete handler is taken off before it is added, so a second click, as after a
+        /// failed load, attaches it once; __CloseWeb removes it.
         /// </summary>
         private void __OpenPrivacyPolicy()
         {
@@ -309,6 +309,7 @@ namespace drabeZa {
             {
                 webView.CleanCache();
             }
+            webView.OnLoadComplete -= View_OnLoadComplete;
             webView.OnLoadComplete += View_OnLoadComplete;
             webView.Load("https://docs.example/privacy/yszc.html");
         }

@@ -72,17 +72,21 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Mouse button 0 and touch 0 are one pointer, set by Engine.Frame and play/.
+    /// Mouse button 0 and touch 0 are one pointer, set by Engine.Frame and play/. A test sets
+    /// touchSupported to false for a mouse with no touch, where touch 0 is out of range.
     /// </summary>
     public static class Input
     {
         internal static bool s_down;
         internal static bool s_up;
+        internal static bool s_held;
         public static Vector3 mousePosition;
+        public static bool touchSupported = true;
 
+        public static int touchCount => touchSupported && s_held ? 1 : 0;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_down;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_up;
-        public static Touch GetTouch(int index) => new Touch { fingerId = index };
+        public static Touch GetTouch(int index) => index >= 0 && index < touchCount ? new Touch { fingerId = index } : throw new System.ArgumentException("Index out of bounds.");
     }
 
     /// <summary>

@@ -187,6 +187,7 @@ namespace UnityEngine
         {
             Input.s_down = down;
             Input.s_up = up;
+            Input.s_held |= down;
             Time.frameCount++;
             foreach (MonoBehaviour mono in Object.FindObjectsOfType<MonoBehaviour>())
             {
@@ -199,6 +200,7 @@ namespace UnityEngine
             }
             Input.s_down = false;
             Input.s_up = false;
+            Input.s_held &= !up;
         }
 
         /// <summary>
@@ -209,6 +211,8 @@ namespace UnityEngine
             GameObject.s_scene.Clear();
             Time.frameCount = 0;
             Input.mousePosition = new Vector3(0, 0, 0);
+            Input.touchSupported = true;
+            Input.s_held = false;
             PathologicalGames.PoolManager.Pools.Clear();
         }
     }

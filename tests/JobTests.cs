@@ -139,6 +139,15 @@ namespace drabeZa.Tests
         }
 
         [Fact]
+        public void AMouseWithNoTouch_DragsTheRopes()
+        {
+            Game game = new Game();
+            Input.touchSupported = false;
+            game.SolveFirstLevel();
+            Assert.Equal(1, PlayerPrefs.GetInt("CurLevel"));
+        }
+
+        [Fact]
         public void OpeningTheEnvelope_AddsItsAmount_AndTheNextIsDrawnFromTheNextRange()
         {
             Game game = new Game();
