@@ -87,9 +87,9 @@ namespace drabeZa
             return m_myParameter1;
         }
 
-        private void __SetKey(int key)
+        private void __SetParameter1(int Parameter1)
         {
-            m_myParameter1 = key;
+            m_myParameter1 = Parameter1;
         }
 
         private void __SetParameter2(int Parameter2)
