@@ -56,7 +56,7 @@ namespace drabeZa
             {
                 // Only decided on press; the value holds until release, so a drag that starts on
                 // UI is ignored throughout.
-                __EtnerUICheck();
+                __EnterUICheck();
                 if (!m_isEnterUI)
                 {
                     if (CheckGameObject()==true)
@@ -105,7 +105,7 @@ namespace drabeZa
             }
         }
 
-        private void __EtnerUICheck()
+        private void __EnterUICheck()
         {
             // Touch 0's finger; with no touch (a mouse on desktop or in the editor), -1, the left button.
             int fingerId = Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1;
